@@ -974,15 +974,14 @@ namespace LightBikes360
                 }
 
                 // A bike within 50 on both axes of a block can dock to it with X and is snapped to
-                // the block's center. Player 1 docks when X is released, and the others dock when
-                // X is pressed.
+                // the block's center. Each player docks when X is pressed.
                 foreach (Block a in myBlockList)
                 {
                     if (bike1.position.X > a.position.X - 50 && bike1.position.X < a.position.X + 50)
                     {
                         if (bike1.position.Y > a.position.Y - 50 && bike1.position.Y < a.position.Y + 50)
                         {
-                            if (padState1.IsButtonUp(Buttons.X) && lastpadState1.IsButtonDown(Buttons.X))
+                            if (padState1.IsButtonDown(Buttons.X) && lastpadState1.IsButtonUp(Buttons.X))
                             {
                                 if (bike1.isTowered == false) 
                                 {
