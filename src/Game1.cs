@@ -1726,17 +1726,17 @@ namespace LightBikes360
                             spark.playerIndex = 1;
                             mySparkList.Add(spark);
 
-                            // A bullet kill credits the shooter's kill count and the player score
-                            // fields, but not the bike score shown on the statistics screen.
+                            // A bullet kill credits the shooter's kill count and score, as trail
+                            // and mine kills do.
                             if (bike1.health < 1)
                             {
                                 bike1.vibD = 30;
                                 bike1.killed += 1;
                                 bike1.isExploding = true;
                                 bike1.isAlive = false;
-                                if (b.playerIndex == 2) { bike2.kills += 1; player2Score++; }
-                                if (b.playerIndex == 3) { bike3.kills += 1; player3Score++; }
-                                if (b.playerIndex == 4) { bike4.kills += 1; player4Score++; }
+                                if (b.playerIndex == 2) { bike2.kills += 1; bike2.score += 1; }
+                                if (b.playerIndex == 3) { bike3.kills += 1; bike3.score += 1; }
+                                if (b.playerIndex == 4) { bike4.kills += 1; bike4.score += 1; }
                             }
                         }
                     }
@@ -1763,9 +1763,9 @@ namespace LightBikes360
                                 bike2.killed += 1;
                                 bike2.isExploding = true;
                                 bike2.isAlive = false;
-                                if (b.playerIndex == 1) { bike1.kills += 1; player1Score++; }
-                                if (b.playerIndex == 3) { bike3.kills += 1; player3Score++; }
-                                if (b.playerIndex == 4) { bike4.kills += 1; player4Score++; }
+                                if (b.playerIndex == 1) { bike1.kills += 1; bike1.score += 1; }
+                                if (b.playerIndex == 3) { bike3.kills += 1; bike3.score += 1; }
+                                if (b.playerIndex == 4) { bike4.kills += 1; bike4.score += 1; }
                             }
                         }
                     }
@@ -1792,9 +1792,9 @@ namespace LightBikes360
                                 bike3.killed += 1;
                                 bike3.isExploding = true;
                                 bike3.isAlive = false;
-                                if (b.playerIndex == 1) { bike1.kills += 1; player1Score++; }
-                                if (b.playerIndex == 2) { bike2.kills += 1; player2Score++; }
-                                if (b.playerIndex == 4) { bike4.kills += 1; player4Score++; }
+                                if (b.playerIndex == 1) { bike1.kills += 1; bike1.score += 1; }
+                                if (b.playerIndex == 2) { bike2.kills += 1; bike2.score += 1; }
+                                if (b.playerIndex == 4) { bike4.kills += 1; bike4.score += 1; }
                             }
                         }
                     }
@@ -1821,9 +1821,9 @@ namespace LightBikes360
                                 bike4.killed += 1;
                                 bike4.isExploding = true;
                                 bike4.isAlive = false;
-                                if (b.playerIndex == 1) { bike1.kills += 1; player1Score++; }
-                                if (b.playerIndex == 2) { bike2.kills += 1; player2Score++; }
-                                if (b.playerIndex == 3) { bike3.kills += 1; player3Score++; }
+                                if (b.playerIndex == 1) { bike1.kills += 1; bike1.score += 1; }
+                                if (b.playerIndex == 2) { bike2.kills += 1; bike2.score += 1; }
+                                if (b.playerIndex == 3) { bike3.kills += 1; bike3.score += 1; }
                             }
                         }
                     }
