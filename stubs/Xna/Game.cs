@@ -130,7 +130,7 @@ namespace Microsoft.Xna.Framework
             string line;
             while (!exiting && (line = Console.In.ReadLine()) != null)
             {
-                for (int count = GamePad.ReadStep(line); count > 0 && !exiting; count--)
+                for (int count = GamePad.ReadStep(line); count > 0; count--)
                 {
                     frame++;
                     Update(gameTime);
