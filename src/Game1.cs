@@ -1588,6 +1588,9 @@ namespace LightBikes360
                 bike2.position = new Vector2(screenWidth - 100, 100);
             }
 
+            // A bike whose slot the player count leaves out starts the match dead.
+            bike3.isAlive = false;
+            bike4.isAlive = false;
             if (players > 2)
             {
                 bike3.isAlive = true;

@@ -234,6 +234,17 @@ namespace LightBikes360.Tests
         }
 
         [Fact]
+        public void ARiderLeftOutOfASmallerMatchIsNotInPlay()
+        {
+            Game1 game = new Game1();
+            List<string> frames = Play(game, "1:Start", "2:Start", "3:Start", "1:A", "", Press("1:A", 2), "1:DPadUp", "", "1:A", "", "20",
+                "1:Start", "", "1:DPadUp", "", Press("1:A", 3), "1:DPadUp", "", "1:A", "", "20", "16 1:Left=1,0", "1:A", "", "200");
+            Assert.Contains("100/0 | 100/0 | 100/0", frames);
+            Assert.Equal("100/0 | 100/0", frames.Last());
+            Assert.False(Field<Bike>(game, "bike3").isAlive);
+        }
+
+        [Fact]
         public void TheComputerRidesBike2FromTheFirstUpdate()
         {
             Game1 game = new Game1();
