@@ -313,7 +313,7 @@ namespace LightBikes360
                         if (GamePad.GetState(CurrentControllingPlayer).Buttons.Start == ButtonState.Pressed)
                         {
                             ControllingPlayer2 = CurrentControllingPlayer;
-                            // A press on the pad that claimed the previous slot leaves the count
+                            // A press on a pad that claimed an earlier slot leaves the count
                             // unchanged. This stops one held Start button from filling several
                             // slots in a single frame, since the stages below run in the same
                             // Update.
@@ -334,7 +334,7 @@ namespace LightBikes360
                         if (GamePad.GetState(CurrentControllingPlayer).Buttons.Start == ButtonState.Pressed)
                         {
                             ControllingPlayer3 = CurrentControllingPlayer;
-                            if (ControllingPlayer3 == ControllingPlayer2) playersSelected = 2;
+                            if (ControllingPlayer3 == ControllingPlayer2 || ControllingPlayer3 == ControllingPlayer1) playersSelected = 2;
                             else
                             {
                                 playersSelected = 3;
@@ -351,7 +351,7 @@ namespace LightBikes360
                         if (GamePad.GetState(CurrentControllingPlayer).Buttons.Start == ButtonState.Pressed)
                         {
                             ControllingPlayer4 = CurrentControllingPlayer;
-                            if (ControllingPlayer4 == ControllingPlayer3) playersSelected = 3;
+                            if (ControllingPlayer4 == ControllingPlayer3 || ControllingPlayer4 == ControllingPlayer2 || ControllingPlayer4 == ControllingPlayer1) playersSelected = 3;
                             else
                             {
                                 playersSelected = 4;
@@ -372,6 +372,8 @@ namespace LightBikes360
                     GameState = "Menu";
                     FXpowerUp.Play();
                 }
+                // Stored here too, so that the menu below does not take this A as its own press.
+                lastpadState1 = padState1;
             }
             if (GameState == "Menu")
             {
@@ -1110,30 +1112,30 @@ namespace LightBikes360
                     backgroundColor.A -= 1;
                     if (bike1.kills >= frags)
                     {
-                        bike2.color.A -= 1;
-                        bike3.color.A -= 1;
-                        bike4.color.A -= 1;
+                        if (bike2.color.A > 0) bike2.color.A -= 1;
+                        if (bike3.color.A > 0) bike3.color.A -= 1;
+                        if (bike4.color.A > 0) bike4.color.A -= 1;
                     }
                     
                     if (bike2.kills >= frags)
                     {
-                        bike1.color.A -= 1;
-                        bike3.color.A -= 1;
-                        bike4.color.A -= 1;
+                        if (bike1.color.A > 0) bike1.color.A -= 1;
+                        if (bike3.color.A > 0) bike3.color.A -= 1;
+                        if (bike4.color.A > 0) bike4.color.A -= 1;
                     }
 
                     if (bike3.kills >= frags)
                     {
-                        bike1.color.A -= 1;
-                        bike2.color.A -= 1;
-                        bike4.color.A -= 1;
+                        if (bike1.color.A > 0) bike1.color.A -= 1;
+                        if (bike2.color.A > 0) bike2.color.A -= 1;
+                        if (bike4.color.A > 0) bike4.color.A -= 1;
                     }
 
                     if (bike4.kills >= frags)
                     {
-                        bike1.color.A -= 1;
-                        bike2.color.A -= 1;
-                        bike3.color.A -= 1;
+                        if (bike1.color.A > 0) bike1.color.A -= 1;
+                        if (bike2.color.A > 0) bike2.color.A -= 1;
+                        if (bike3.color.A > 0) bike3.color.A -= 1;
                     }
 
                     foreach (Mine m in myMineList)
@@ -1213,11 +1215,13 @@ namespace LightBikes360
             DepthStencilBuffer oldDepth = GraphicsDevice.DepthStencilBuffer;
             
             // With bloom on, the whole frame is drawn into rTarg at full screen size instead of
-            // the back buffer. The bloom pass then reads it back as a texture.
+            // the back buffer, cleared first as the back buffer is. The bloom pass then reads it
+            // back as a texture.
             if (bloom == true)
             {
                 GraphicsDevice.DepthStencilBuffer = rTargDepth;
                 GraphicsDevice.SetRenderTarget(0, rTarg);
+                GraphicsDevice.Clear(Color.CornflowerBlue);
             }
 
             spriteBatch.Begin();
@@ -1525,10 +1529,11 @@ namespace LightBikes360
                 bloomatic.Parameters["hirange"].SetValue(HiRange);
                 bloomatic.Begin();
 
-                // The sprite batch is begun inside the effect's Begin/End so that the pixel pass
-                // applies to its draw. Blending is off, so the downsample overwrites bloomTarg
-                // rather than mixing with the cleared black.
-                spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                // The sprite batch is begun inside the effect's Begin/End, and in Immediate mode it
+                // draws at the Draw call, inside the pass, so that the pixel pass applies to it.
+                // Blending is off, so the downsample overwrites bloomTarg rather than mixing with
+                // the cleared black.
+                spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.SaveState);
 
                 EffectPass pass = bloomatic.CurrentTechnique.Passes[0];
 
@@ -1710,17 +1715,17 @@ namespace LightBikes360
                 // 2).
                 int chance = randomizer.Next(10);
 
-                // A bullet hits a bike when it is within 25 on both axes and was not fired by that
-                // bike. Each hit removes 1 health, so a full 100 takes 100 hits.
+                // A bullet hits a bike once, when it is within 25 on both axes and was not fired
+                // by that bike. Each hit removes 1 health, so a full 100 takes 100 hits.
                 if (b.position.X > bike1.position.X - 25 && b.position.X < bike1.position.X + 25 && b.playerIndex != 1)
                 {
                     if (b.position.Y > bike1.position.Y - 25 && b.position.Y < bike1.position.Y + 25)
                     {
-                        if (bike1.isAlive == true)
+                        if (bike1.isAlive == true && b.isAlive == true)
                         {
                             bike1.health -= 1;
                             // A hit bullet is only hidden here, not removed. It keeps moving and
-                            // fading until the alpha check deletes it.
+                            // fading, hitting nothing more, until the alpha check deletes it.
                             b.isAlive = false;
                             if (chance == 1) FXricochet1.Play();
                             if (chance == 2) FXricochet2.Play();
@@ -1749,7 +1754,7 @@ namespace LightBikes360
                 {
                     if (b.position.Y > bike2.position.Y - 25 && b.position.Y < bike2.position.Y + 25)
                     {
-                        if (bike2.isAlive == true)
+                        if (bike2.isAlive == true && b.isAlive == true)
                         {
                             bike2.health -= 1;
                             b.isAlive = false;
@@ -1778,7 +1783,7 @@ namespace LightBikes360
                 {
                     if (b.position.Y > bike3.position.Y - 25 && b.position.Y < bike3.position.Y + 25)
                     {
-                        if (bike3.isAlive == true)
+                        if (bike3.isAlive == true && b.isAlive == true)
                         {
                             bike3.health -= 1;
                             b.isAlive = false;
@@ -1807,7 +1812,7 @@ namespace LightBikes360
                 {
                     if (b.position.Y > bike4.position.Y - 25 && b.position.Y < bike4.position.Y + 25)
                     {
-                        if (bike4.isAlive == true)
+                        if (bike4.isAlive == true && b.isAlive == true)
                         {
                             bike4.health -= 1;
                             b.isAlive = false;
@@ -2275,7 +2280,8 @@ namespace LightBikes360
 
         /// <summary>
         /// vibD counts the rumble down in updates: 30 for a bullet kill, 20 for a trail or mine
-        /// kill. The motors are switched off once it reaches 0.
+        /// kill. The motors are switched off once it reaches 0, but only for a slot that a pad
+        /// joined: the others still hold pad One or a joined pad, and would stop its rumble.
         /// </summary>
         public void updateVibration()
         {
@@ -2291,21 +2297,21 @@ namespace LightBikes360
                 bike2.vibD--;
                 GamePad.SetVibration(ControllingPlayer2, 100, 50);
             }
-            if (bike2.vibD <= 0) GamePad.SetVibration(ControllingPlayer2, 0, 0);
+            if (bike2.vibD <= 0 && playersSelected > 1) GamePad.SetVibration(ControllingPlayer2, 0, 0);
 
             if (bike3.vibD > 0)
             {
                 bike3.vibD--;
                 GamePad.SetVibration(ControllingPlayer3, 100, 50);
             }
-            if (bike3.vibD <= 0) GamePad.SetVibration(ControllingPlayer3, 0, 0);
+            if (bike3.vibD <= 0 && playersSelected > 2) GamePad.SetVibration(ControllingPlayer3, 0, 0);
 
             if (bike4.vibD > 0)
             {
                 bike4.vibD--;
                 GamePad.SetVibration(ControllingPlayer4, 100, 50);
             }
-            if (bike4.vibD <= 0) GamePad.SetVibration(ControllingPlayer4, 0, 0);
+            if (bike4.vibD <= 0 && playersSelected > 3) GamePad.SetVibration(ControllingPlayer4, 0, 0);
         }
     }
 }

@@ -93,11 +93,11 @@ namespace LightBikes360.Tests
         /// <summary>
         /// Two pads join, PLAYERS steps to 2 and START GAME, chosen by wrapping up, begins the match.
         /// </summary>
-        static readonly object[] TwoPlayerMatch = { "1:Start", "2:Start", "1:A", "", "1:A", "", "1:DPadUp", "", "1:A", "" };
+        static readonly object[] TwoPlayerMatch = { "1:Start", "2:Start", "1:A", "", "1:A", "", "1:A", "", "1:DPadUp", "", "1:A", "" };
         /// <summary>
         /// The same with FRAGS wrapped round to 1.
         /// </summary>
-        static readonly object[] FragsOneMatch = { "1:Start", "2:Start", "1:A", "", "1:A", "", "1:DPadUp", "", "1:DPadUp", "", Press("1:A", 8), "1:DPadDown", "", "1:A", "" };
+        static readonly object[] FragsOneMatch = { "1:Start", "2:Start", "1:A", "", "1:A", "", "1:A", "", "1:DPadUp", "", "1:DPadUp", "", Press("1:A", 8), "1:DPadDown", "", "1:A", "" };
 
         /// <summary>
         /// Bike 1 turns to face left while docked, rides off, wraps past the left edge and, once bike
@@ -110,12 +110,12 @@ namespace LightBikes360.Tests
         [Fact]
         public void StartScreenJoinsPadsThenGoesOnToTheMenus()
         {
-            List<string> frames = Play(new Game1(), "", "1:A", "1:Start", "", "1:Start", "2:Start", "1:A");
+            List<string> frames = Play(new Game1(), "", "1:A", "1:Start", "", "1:Start", "2:Start", "", "1:Start", "1:A");
             Assert.Equal(4, frames.Count);
             Assert.Equal(Title + " | Player 1 - Press START@200 | Player 2 - Press START@200 | Player 3 - Press START@200 | Player 4 - Press START@200", frames[0]);
             Assert.Equal(Title + " | Player 1 - Ready | Player 2 - Press START@200 | Player 3 - Press START@200 | Player 4 - Press START@200 | Press A to Begin...@200", frames[1]);
             Assert.Contains("Player 2 - Ready | Player 3 - Press START@200", frames[2]);
-            Assert.Contains("PLAYERS", frames[3]);
+            Assert.Equal(Title + " | NEW GAME | CONTINUE@50 | OPTIONS@50 | QUIT@50", frames[3]);
 
             Assert.Empty(Play(new Game1(), "1:Back", "1:Start"));
         }
@@ -123,17 +123,17 @@ namespace LightBikes360.Tests
         [Fact]
         public void MainMenuMovesWrapsAndOpensItsScreens()
         {
-            List<string> frames = Play(new Game1(), "1:Start", "1:A", "1:B", "1:DPadDown", "", "1:Left=0,-1", "1:Left=0,-1", "",
+            List<string> frames = Play(new Game1(), "1:Start", "1:A", "1:DPadDown", "", "1:Left=0,-1", "1:Left=0,-1", "",
                 "1:DPadDown", "", "1:DPadDown", "", "1:Left=0,1", "", "1:DPadUp", "", "1:DPadUp", "", "1:A", "", "1:DPadUp", "", "1:A",
                 "1:B", "1:DPadUp", "", "1:DPadUp", "", "1:A", "1:B", "1:DPadDown", "", "1:A", "1:DPadUp");
             Assert.Equal(new[] { "NEW GAME", "CONTINUE", "OPTIONS", "QUIT", "NEW GAME", "QUIT", "OPTIONS", "CONTINUE", "NEW GAME",
-                "PLAYERS               1", "NEW GAME", "QUIT", "OPTIONS", "BLOOM FX: On", "OPTIONS", "QUIT" }, frames.Skip(2).Select(Chosen));
+                "PLAYERS               1", "NEW GAME", "QUIT", "OPTIONS", "BLOOM FX: On", "OPTIONS", "QUIT" }, frames.Skip(1).Select(Chosen));
         }
 
         [Fact]
         public void MatchSetupStepsEachValueAndStartsTheMatch()
         {
-            List<string> frames = Play(new Game1(), "1:Start", "2:Start", "1:A", "", Press("1:A", 2), "1:DPadDown", "", Press("1:A", 10),
+            List<string> frames = Play(new Game1(), "1:Start", "2:Start", "1:A", "", Press("1:A", 3), "1:DPadDown", "", Press("1:A", 10),
                 "1:DPadDown", "", Press("1:A", 9), "1:DPadDown", "", Press("1:A", 3), "1:DPadDown", "", Press("1:A", 8),
                 "1:B", "", "1:A", "1:DPadUp", "", "1:A");
             Assert.Equal(new[] { "1", "2", "1" }, Values(frames, "PLAYERS"));
@@ -148,7 +148,7 @@ namespace LightBikes360.Tests
         [Fact]
         public void OptionsToggleBloomAndAFrameStillDrawsWithItOff()
         {
-            List<string> frames = Play(new Game1(), "1:Start", "1:A", "1:B", "1:DPadUp", "", "1:DPadUp", "", Press("1:A", 4),
+            List<string> frames = Play(new Game1(), "1:Start", "1:A", "1:DPadUp", "", "1:DPadUp", "", Press("1:A", 4),
                 "1:B", "1:DPadUp", "", "1:DPadUp", "", "1:A", "1:DPadUp", "", "1:A");
             Assert.Equal(new[] { "On", "Off", "On", "Off" }, Values(frames, "BLOOM FX:"));
             Assert.Equal("OPTIONS", Chosen(frames[frames.FindLastIndex(f => f.EndsWith("BLOOM FX: Off")) + 1]));
@@ -184,13 +184,21 @@ namespace LightBikes360.Tests
         [Fact]
         public void BulletsHitOneHealthAtATimeAndTheKillScoresForTheShooter()
         {
+            // Bike 1 turns to face down while docked and fires at bike 3, docked at the end of the
+            // bullets' range, where each bullet overlaps it for three updates.
             Game1 game = new Game1();
-            List<string> frames = Play(game, FragsOneMatch, "12 1:RightTrigger 2:Left=0.951327,0",
-                (Action)(() => Assert.Equal(3, Field<Bike>(game, "bike1").bulletsFired)), "2:A 1:RightTrigger", "500 1:RightTrigger");
-            Assert.Contains("100/0 | 99/0", frames);
-            Assert.Contains("100/1 | 0/0", frames);
+            List<string> frames = Play(game, "1:Start", "2:Start", "3:Start", "1:A", "", "1:A", "", Press("1:A", 2), "1:DPadUp", "",
+                "1:DPadUp", "", Press("1:A", 8), "1:DPadDown", "", "1:A", "", "16 1:Left=0.9817477,0", "50 1:RightTrigger", "70",
+                (Action)(() =>
+                {
+                    Assert.Equal(10, Field<Bike>(game, "bike1").bulletsFired);
+                    Assert.Equal(90, Field<Bike>(game, "bike3").health);
+                }),
+                "500 1:RightTrigger", "300");
+            Assert.Contains("100/0 | 100/0 | 99/0", frames);
+            Assert.Contains("100/1 | 100/0 | 0/0", frames);
             Assert.StartsWith("STATISTICS", frames.Last());
-            Assert.EndsWith("| 1 | 0 | 0 | 1 | 1 | 0 | Press BACK to return to menu", frames.Last());
+            Assert.EndsWith("| 100 | 0 | 0 | 0 | 0 | 0 | 1 | 0 | 0 | 0 | 0 | 1 | 1 | 0 | 0 | Press BACK to return to menu", frames.Last());
         }
 
         [Fact]
@@ -198,7 +206,7 @@ namespace LightBikes360.Tests
         {
             Game1 game = new Game1();
             List<Mine> mines = Field<List<Mine>>(game, "myMineList");
-            List<string> frames = Play(game, "1:Start", "2:Start", "1:A", "", "1:A", "", "1:DPadDown", "", "1:DPadDown", "", Press("1:A", 9),
+            List<string> frames = Play(game, "1:Start", "2:Start", "1:A", "", "1:A", "", "1:A", "", "1:DPadDown", "", "1:DPadDown", "", Press("1:A", 9),
                 "1:DPadDown", "", "1:DPadDown", "", "1:DPadDown", "", "1:A", "",
                 "3 1:LeftTrigger", "", (Action)(() => Assert.Single(mines)), Press("1:LeftTrigger", 3), (Action)(() => Assert.Equal(3, mines.Count)),
                 "5 1:RightTrigger", (Action)(() =>
@@ -237,7 +245,7 @@ namespace LightBikes360.Tests
         public void ARiderLeftOutOfASmallerMatchIsNotInPlay()
         {
             Game1 game = new Game1();
-            List<string> frames = Play(game, "1:Start", "2:Start", "3:Start", "1:A", "", Press("1:A", 2), "1:DPadUp", "", "1:A", "", "20",
+            List<string> frames = Play(game, "1:Start", "2:Start", "3:Start", "1:A", "", Press("1:A", 3), "1:DPadUp", "", "1:A", "", "20",
                 "1:Start", "", "1:DPadUp", "", Press("1:A", 3), "1:DPadUp", "", "1:A", "", "20", "16 1:Left=1,0", "1:A", "", "200");
             Assert.Contains("100/0 | 100/0 | 100/0", frames);
             Assert.Equal("100/0 | 100/0", frames.Last());
@@ -248,7 +256,7 @@ namespace LightBikes360.Tests
         public void TheComputerRidesBike2FromTheFirstUpdate()
         {
             Game1 game = new Game1();
-            Play(game, "1:Start", "1:A", "", "1:DPadUp", "", "1:A");
+            Play(game, "1:Start", "1:A", "", "1:A", "", "1:DPadUp", "", "1:A");
             Assert.Equal(4, Vector2.Distance(new Vector2(1180, 100), Field<Bike>(game, "bike2").position), 3);
             Assert.Equal(new Vector2(100, 100), Field<Bike>(game, "bike1").position);
         }
