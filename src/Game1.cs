@@ -193,16 +193,24 @@ namespace LightBikes360
             bikeTexture = Content.Load<Texture2D>("Textures/BikeDesign");
             bulletTexture = Content.Load<Texture2D>("Textures/Bullets");
 
+            // Only indices 10 to 49 are loaded, so every mine frame that reaches Draw must stay in
+            // that range. updateMines wraps frame 49 back to 10 for this reason. For i = 10 the
+            // asset name is "Textures/Mine/Mine0010".
             for (int i = 10; i < 50; i++)
             {
                 mineTexture[i] = Content.Load<Texture2D>("Textures/Mine/Mine00" + i);
             }
 
+            // Explosion frames 2 to 74 are loaded. updateExplosions stops at 75 and resets the bike
+            // to 2 in the same update, so Draw only ever sees an index between 2 and 74.
             for (int i = 2; i < 75; i++)
             {
                 explosion[i] = Content.Load<Texture2D>("Textures/Explosion/Explosion00" + i);
             }
                         
+            // Trail frames 100 to 179 are loaded under names such as "Trail0100". updateTrails
+            // wraps anything past 179 back to 100, and the array of 181 slots leaves room for
+            // index 180.
             for (int i = 100; i < 180; i++)
             {
                 trail1Texture[i] = Content.Load<Texture2D>("Textures/Trail/Trail0" + i);
@@ -402,6 +410,10 @@ namespace LightBikes360
                 {
                     if (menuItem == 1 && menu == 3)
                     {
+                        // The two checks run one after the other in the same press, and
+                        // lastbloomStatus is what stops the second check from undoing the first.
+                        // Example: On/On becomes Off at the first line. The second line then sees
+                        // Off/On, which does not match, so the value stays Off.
                         if (bloomStatus == "Off" && lastbloomStatus == "Off") bloomStatus = "On";
                         if (bloomStatus == "On" && lastbloomStatus == "On") bloomStatus = "Off";
 
@@ -1238,8 +1250,8 @@ namespace LightBikes360
                 }
 
                 // The lines below project the "Shadow Image" of each of the Light-Bikes
-                if (players > 0 && bike1.isAlive == true) spriteBatch.Draw(bikeTexture, new Vector2(bike1.position.X + 10, bike1.position.Y + 10), null, new Color(0, 0, 0, 150), bike1.rotation, bike1.origin, bike1.scale, SpriteEffects.None, 1);
                 // Shadows are black at alpha 150, shifted 10 pixels right and down from the bike.
+                if (players > 0 && bike1.isAlive == true) spriteBatch.Draw(bikeTexture, new Vector2(bike1.position.X + 10, bike1.position.Y + 10), null, new Color(0, 0, 0, 150), bike1.rotation, bike1.origin, bike1.scale, SpriteEffects.None, 1);
                 if (players > 0 && bike2.isAlive == true) spriteBatch.Draw(bikeTexture, new Vector2(bike2.position.X + 10, bike2.position.Y + 10), null, new Color(0, 0, 0, 150), bike2.rotation, bike2.origin, bike2.scale, SpriteEffects.None, 1);
                 if (players > 2 && bike3.isAlive == true) spriteBatch.Draw(bikeTexture, new Vector2(bike3.position.X + 10, bike3.position.Y + 10), null, new Color(0, 0, 0, 150), bike3.rotation, bike3.origin, bike3.scale, SpriteEffects.None, 1);
                 if (players > 3 && bike4.isAlive == true) spriteBatch.Draw(bikeTexture, new Vector2(bike4.position.X + 10, bike4.position.Y + 10), null, new Color(0, 0, 0, 150), bike4.rotation, bike4.origin, bike4.scale, SpriteEffects.None, 1);
@@ -1299,26 +1311,17 @@ namespace LightBikes360
                     if (s.playerIndex == 3 && bike3.isAlive == true)
                     {
                         s.position.X = bike3.position.X - 25 + randomX;
-                        // Only indices 10 to 49 are loaded, so every mine frame that reaches Draw
-                        // must stay in that range. updateMines wraps frame 49 back to 10 for this
-                        // reason. For i = 10 the asset name is "Textures/Mine/Mine0010".
                         s.position.Y = bike3.position.Y - 25 + randomY;
                     }
                     if (s.playerIndex == 4 && bike4.isAlive == true)
                     {
                         s.position.X = bike4.position.X - 25 + randomX;
-                        // Explosion frames 2 to 74 are loaded. updateExplosions stops at 75 and
-                        // resets the bike to 2 in the same update, so Draw only ever sees an index
-                        // between 2 and 74.
                         s.position.Y = bike4.position.Y - 25 + randomY;
                     }
                     // The origin of 75,75 centers the spark texture on its position.
                     spriteBatch.Draw(sparkTexture[s.frame], s.position, null, Color.White, 0, new Vector2(75, 75), 1, SpriteEffects.None, 1);
                 }
                 
-                // Trail frames 100 to 179 are loaded under names such as "Trail0100". updateTrails
-                // wraps anything past 179 back to 100, and the array of 181 slots leaves room for
-                // index 180.
                 if (players > 0) spriteBatch.DrawString(spriteFont4, bike1.health + "/" + bike1.kills, new Vector2(140, 40), bike1.color);
                 if (players > 0) spriteBatch.DrawString(spriteFont4, bike2.health + "/" + bike2.kills, new Vector2(screenWidth - 210, 40), bike2.color);
                 if (players > 2) spriteBatch.DrawString(spriteFont4, bike3.health + "/" + bike3.kills, new Vector2(140, screenHeight - 80), bike3.color);
@@ -1502,10 +1505,6 @@ namespace LightBikes360
 
                 if (players > 0) spriteBatch.DrawString(spriteFont1, "" + bike1.score, new Vector2(500, 500), bike1.color);
                 if (players > 1) spriteBatch.DrawString(spriteFont1, "" + bike2.score, new Vector2(600, 500), bike2.color);
-                // The two checks run one after the other in the same press, and lastbloomStatus is
-                // what stops the second check from undoing the first. Example: On/On becomes Off
-                // at the first line. The second line then sees Off/On, which does not match, so
-                // the value stays Off.
                 if (players > 2) spriteBatch.DrawString(spriteFont1, "" + bike3.score, new Vector2(700, 500), bike3.color);
                 if (players > 3) spriteBatch.DrawString(spriteFont1, "" + bike4.score, new Vector2(800, 500), bike4.color);
 
